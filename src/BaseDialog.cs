@@ -13,7 +13,6 @@ namespace Agilent.ModularInstruments.Common.Sfp
             WindowStartupLocation = WindowStartupLocation.CenterOwner;
             ShowInTaskbar = false;
             SizeToContent = SizeToContent.WidthAndHeight;
-            ResizeMode = ResizeMode.NoResize;
         }
     }
 }

@@ -45,7 +45,7 @@ namespace Agilent.ModularInstruments.Common.Sfp
         public List<UnitMultiplier> UnitList
         {
             get { return mUnitList; }
-            set { mUnitList = value ?? new List<UnitMultiplier>(); }
+            set { mUnitList = value; }
         }
 
         /// <summary>
@@ -208,7 +208,7 @@ namespace Agilent.ModularInstruments.Common.Sfp
 
         private string FormatNumber(double value, CultureInfo culture)
         {
-            string format = mShowAllDigits ? "F" + mDigits : "0." + new string('#', Math.Max(mDigits, 0));
+            string format = mShowAllDigits ? "F" + mDigits : "0." + new string('#', mDigits);
             return (value / DisplayMultiplier).ToString(format, culture);
         }
 

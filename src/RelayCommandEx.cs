@@ -4,7 +4,9 @@ using System.Windows.Input;
 namespace Agilent.ModularInstruments.Common.Sfp
 {
     /// <summary>
-    /// A command whose action receives the command parameter, enabled while the condition holds.
+    /// A command whose action receives the command parameter, enabled while the optional condition
+    /// holds. CanExecuteChanged follows CommandManager.RequerySuggested, so bound buttons re-check
+    /// the condition after input.
     /// </summary>
     public class RelayCommandEx : ICommand
     {

@@ -59,6 +59,14 @@ namespace Sfp.Tests
             page.ReSerialNumber = reSerialNumber;
         }
 
+        private void ReachRedeemPageWithModule1()
+        {
+            ChooseModule("Module1");
+            Next();
+            EnterSerial(VALID_SERIAL, VALID_SERIAL);
+            Next();
+        }
+
         [Fact]
         public void NextRefusesWithNoModuleChosen()
         {
@@ -117,10 +125,7 @@ namespace Sfp.Tests
         [Fact]
         public void BackThenNextKeepsTheChoice()
         {
-            ChooseModule("Module1");
-            Next();
-            EnterSerial(VALID_SERIAL, VALID_SERIAL);
-            Next();
+            ReachRedeemPageWithModule1();
 
             Back();
             Back();
@@ -135,10 +140,7 @@ namespace Sfp.Tests
         [Fact]
         public void ChoosingAnotherModuleClearsTheSerials()
         {
-            ChooseModule("Module1");
-            Next();
-            EnterSerial(VALID_SERIAL, VALID_SERIAL);
-            Next();
+            ReachRedeemPageWithModule1();
             Back();
             Back();
 
@@ -154,10 +156,7 @@ namespace Sfp.Tests
         [Fact]
         public void WritePageRefusesNextBeforeAWrite()
         {
-            ChooseModule("Module1");
-            Next();
-            EnterSerial(VALID_SERIAL, VALID_SERIAL);
-            Next();
+            ReachRedeemPageWithModule1();
             Next();
             Next();
 
