@@ -92,9 +92,9 @@ namespace Agilent.ModularInstruments.Common.Sfp
             else
             {
                 // Decimal arithmetic avoids binary rounding, e.g. 0.3 - 0.1 gives exactly 0.2
-                // rather than 0.19999999999999998. The cast throws OverflowException when Value or
-                // Min lies outside the decimal range, as the default Min of Double.MinValue does.
-                Value = (double)Math.Max((decimal)Value - (decimal)UpDownButtonIncrement, (decimal)Min);
+                // rather than 0.19999999999999998. Min is compared as a double, because its default
+                // of Double.MinValue lies outside the decimal range.
+                Value = Math.Max((double)((decimal)Value - (decimal)UpDownButtonIncrement), Min);
             }
         }
 
@@ -111,9 +111,9 @@ namespace Agilent.ModularInstruments.Common.Sfp
             }
             else
             {
-                // Same decimal stepping as the down button, capped at Max; the default Max of
-                // Double.MaxValue overflows decimal.
-                Value = (double)Math.Min((decimal)Value + (decimal)UpDownButtonIncrement, (decimal)Max);
+                // Same decimal stepping as the down button, capped at Max as a double, since the
+                // default Max of Double.MaxValue overflows decimal.
+                Value = Math.Min((double)((decimal)Value + (decimal)UpDownButtonIncrement), Max);
             }
         }
 
@@ -134,7 +134,7 @@ namespace Agilent.ModularInstruments.Common.Sfp
                 }
                 else
                 {
-                    Value = (double)Math.Max((decimal)Value - (decimal)MouseWheelIncrement, (decimal)Min);
+                    Value = Math.Max((double)((decimal)Value - (decimal)MouseWheelIncrement), Min);
                 }
                 e.Handled = true;
             }
@@ -146,7 +146,7 @@ namespace Agilent.ModularInstruments.Common.Sfp
                 }
                 else
                 {
-                    Value = (double)Math.Min((decimal)Value + (decimal)MouseWheelIncrement, (decimal)Max);
+                    Value = Math.Min((double)((decimal)Value + (decimal)MouseWheelIncrement), Max);
                 }
                 e.Handled = true;
             }

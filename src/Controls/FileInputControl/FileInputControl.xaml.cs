@@ -62,7 +62,7 @@ namespace Agilent.ModularInstruments.Common.Sfp.Controls.FileInputControl
 			get { return (string)GetValue(FilterStringProperty); }
 			set
 			{
-				if (value != FilePath)
+				if (value != FilterString)
 					SetValue(FilterStringProperty, value);
 			}
 		}

@@ -195,12 +195,13 @@ namespace Agilent.ModularInstruments.Common.Sfp.Dialogs.HardwareServiceWizard.Mo
         /// </summary>
         public void EraseCachedData()
         {
-            // This resets only what the serial number page entered. ManufacturingNumber,
-            // OldSerialNumber and the host identifier parts keep their values.
+            // This resets the selected module and what the serial number page entered.
+            // ManufacturingNumber, OldSerialNumber and the host identifier parts keep their values.
+            // The SelectedModule setter ignores null, so the field is cleared directly.
             IsLicenseInstalled = false;
             NewSerialNumber = String.Empty;
             ReSerialNumber = String.Empty;
-            SelectedModule = null;
+            mSelectedModule = null;
             StatusMessage = String.Empty;
         }
         #endregion
