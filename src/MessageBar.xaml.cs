@@ -99,8 +99,7 @@ namespace Agilent.ModularInstruments.Common.Sfp
             {
                 try
                 {
-                    BitmapSource Errorsrc = Imaging.CreateBitmapSourceFromHIcon(value.Handle, Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
-                    ErrorIcon.Source = Errorsrc;
+                    ErrorIcon.Source = Imaging.CreateBitmapSourceFromHIcon(value.Handle, Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
                 }
                 catch (Exception exp)
                 {

@@ -220,14 +220,14 @@ namespace Agilent.ModularInstruments.Common.Sfp.Controls.FileInputControl
 
 		private void UpdateHostWindowPosition()
 		{
-			Point? controlScreenLocation = txtBoxLabel.PointToScreen(new Point(0, 0));
+			Point controlScreenLocation = txtBoxLabel.PointToScreen(new Point(0, 0));
 			// The host is offset by the text box position inside it, such as the 1-pixel border.
 			// Example: label at (200,150) and box at (1,1) put the host at (199,149), so the box
 			// sits exactly over the label.
 			Point textBoxLocationRelativeToHost = mTextBox.TranslatePoint(new Point(0, 0), mHostWindow);
 
-			mHostWindow.Top = controlScreenLocation.Value.Y - textBoxLocationRelativeToHost.Y;
-			mHostWindow.Left = controlScreenLocation.Value.X - textBoxLocationRelativeToHost.X;
+			mHostWindow.Top = controlScreenLocation.Y - textBoxLocationRelativeToHost.Y;
+			mHostWindow.Left = controlScreenLocation.X - textBoxLocationRelativeToHost.X;
 		}
 
 		#region Event Handlers

@@ -132,8 +132,7 @@ namespace Agilent.ModularInstruments.Common.Sfp.Dialogs.CalibrationOptions
             set
             {
                 // Example: "M1" becomes "M1 - Calibration Status".
-                var title = string.Format("{0} - Calibration Status", value);
-                mGroupStatusTitle = title;
+                mGroupStatusTitle = string.Format("{0} - Calibration Status", value);
             }
         }
 
@@ -143,8 +142,7 @@ namespace Agilent.ModularInstruments.Common.Sfp.Dialogs.CalibrationOptions
             get{ return mGroupTitle;}
             set
             {
-                var title = string.Format("{0} - Calibration Preferences", value);
-                mGroupTitle = title;
+                mGroupTitle = string.Format("{0} - Calibration Preferences", value);
             }
         }
 
@@ -154,8 +152,7 @@ namespace Agilent.ModularInstruments.Common.Sfp.Dialogs.CalibrationOptions
             get { return mDialogTitle; }
             set
             {
-                var title = string.Format("{0} - Calibration Information and Preferences", value);
-                mDialogTitle = title;
+                mDialogTitle = string.Format("{0} - Calibration Information and Preferences", value);
             }
         }
 

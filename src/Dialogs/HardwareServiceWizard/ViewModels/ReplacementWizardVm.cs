@@ -177,13 +177,11 @@ namespace Agilent.ModularInstruments.Common.Sfp.Dialogs.HardwareServiceWizard.Vi
             // before the page changes.
             if (CanMoveToNextPage)
             {
-                int temp = CurrentPageIndex;
-
                 // On the last page (index 4 of 5), a valid page closes the wizard instead of
                 // advancing. The last page is valid only after a successful write.
                 if (CurrentPageIndex < Pages.Count - 1)
                 {
-                    CurrentPage = Pages[temp + 1];
+                    CurrentPage = Pages[CurrentPageIndex + 1];
                     return;
                 }
 
