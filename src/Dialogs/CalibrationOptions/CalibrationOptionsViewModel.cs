@@ -22,7 +22,7 @@ namespace Agilent.ModularInstruments.Common.Sfp.Dialogs.CalibrationOptions
 		private RelayCommand mCopyCommand;
 		private RelayCommandEx mModuleStatusCommand;
 		private bool mEnablePeriodicCal;
-		private bool mEnableIstrCalWarnings;
+		private bool mEnableInstrumentCalWarnings;
 		private int mCalDueReminder;
 		private int mInstrumentCalInterval;
 		private string mPasswordChangeMessage;
@@ -120,14 +120,14 @@ namespace Agilent.ModularInstruments.Common.Sfp.Dialogs.CalibrationOptions
 
 		public bool EnableInstrumentCalWarnings
 		{
-			get { return mEnableIstrCalWarnings; }
+			get { return mEnableInstrumentCalWarnings; }
 			set
 			{
 				if (value != mDriver.CalibrationInstrumentEnableCalWarnings)
 				{
 					mIsDirty = true;
 				}
-				mEnableIstrCalWarnings = value;
+				mEnableInstrumentCalWarnings = value;
 				OnPropertyChanged("EnableInstrumentCalWarnings");
 			}
 		}

@@ -106,7 +106,7 @@ namespace Agilent.ModularInstruments.Common.Sfp.Dialogs.HardwareServiceWizard.Vi
         {
             get
             {
-                // Creates a new command if the mMovePrevCmd is null
+                // Creates a new command if mMovePreviousCommand is null
                 if (mMovePreviousCommand == null)
                     mMovePreviousCommand = new RelayCommand(() => MoveToPreviousPage(),
                                                            () => CanMoveToPreviousPage);

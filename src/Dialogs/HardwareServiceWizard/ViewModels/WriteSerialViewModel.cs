@@ -124,7 +124,7 @@ namespace Agilent.ModularInstruments.Common.Sfp.Dialogs.HardwareServiceWizard.Vi
         {
             get
             {
-                // Only creates a new command if mWriteCmd is null
+                // Only creates a new command if mWriteCommand is null
                 if (mWriteCommand == null)
                     mWriteCommand = new RelayCommand(() => WriteSerialNumber(),
                                                     () => CanWriteSerialNumber);
